@@ -1,0 +1,11 @@
+using System.Web.Mvc;
+
+namespace ElleNo.Controllers {
+    public class HomeController : Controller {
+        public ActionResult Index() {
+            ViewBag.Title = "Home Page";
+
+            return View();
+        }
+    }
+}

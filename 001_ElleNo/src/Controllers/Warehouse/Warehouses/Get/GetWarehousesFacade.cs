@@ -1,0 +1,26 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using IxneliaDbLib.Db;
+using ElleNo.Models.Warehouse;
+
+namespace ElleNo.Controllers.Warehouse.Warehouses.Get {
+    public class GetWarehousesFacade {
+        public Task<List<AWarehouse>> GetWarehousessync() {
+            return Task<List<AWarehouse>>.Factory.StartNew(GetWarehouses);
+        }
+
+        private List<AWarehouse> GetWarehouses() {
+            using (var dbContext = IxneliaDbContext.Create()) {
+                return dbContext.Warehouse
+                    .Where(w => w.IsActive)
+                    .OrderBy(p => p.Name)
+                    .Select(p => new AWarehouse {
+                        Id = p.Id,
+                        Name = p.Name
+                    })
+                    .ToList();
+            }
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using IxneliaDbLib.Db;
+
+namespace ElleNo.Db {
+    public class RestDbContextFactory : DbContextFactory {
+        private static readonly DbContextFactory _instance = new RestDbContextFactory();
+
+        public static DbContextFactory Instance {
+            get {
+                return _instance;
+            }
+        }
+
+        public new IxneliaDbContext Create() {
+            return IxneliaDbContext.Create();
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace IxneliaDbLib.Db
+{
+    public interface DbContextFactory
+    {
+        IxneliaDbContext Create();
+    }
+}

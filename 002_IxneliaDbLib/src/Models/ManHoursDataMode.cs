@@ -1,0 +1,8 @@
+namespace IxneliaDbLib.Models
+{
+    public enum ManHoursDataMode
+    {
+        Incremental = 0,
+        CounterState = 1
+    }
+}

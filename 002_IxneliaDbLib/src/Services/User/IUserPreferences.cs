@@ -1,0 +1,7 @@
+namespace IxneliaDbLib.Services.User
+{
+    public interface IUserPreferences
+    {
+        long DefaultWarehouseId();
+    }
+}
