@@ -1,0 +1,9 @@
+namespace IxneliaDbLib.Models
+{
+    /// <summary>
+    /// Dzień wolny
+    /// </summary>
+    public class FreeDay : GenericModel
+    {
+    }
+}

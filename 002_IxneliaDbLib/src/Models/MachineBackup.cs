@@ -1,0 +1,9 @@
+namespace IxneliaDbLib.Models
+{
+    /// <summary>
+    /// Kopia zapasowa maszyny
+    /// </summary>
+    public class MachineBackup : GenericModel
+    {
+    }
+}

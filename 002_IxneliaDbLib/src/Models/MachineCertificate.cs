@@ -1,0 +1,9 @@
+namespace IxneliaDbLib.Models
+{
+    /// <summary>
+    /// Certyfikat maszyny
+    /// </summary>
+    public class MachineCertificate : GenericModel
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace IxneliaDbLib.Models
+{
+    /// <summary>
+    /// Lista kontrolna maszyny
+    /// </summary>
+    public class MachineControlList : GenericModel
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace IxneliaDbLib.Models
+{
+    /// <summary>
+    /// Lokalizacja maszyny
+    /// </summary>
+    public class MachineLocation : GenericModel
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace IxneliaDbLib.Models
+{
+    /// <summary>
+    /// Odpowiedź konserwacji maszyny
+    /// </summary>
+    public class MachineMaintenanceAnswer : GenericModel
+    {
+    }
+}

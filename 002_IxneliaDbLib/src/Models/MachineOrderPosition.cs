@@ -1,0 +1,9 @@
+namespace IxneliaDbLib.Models
+{
+    /// <summary>
+    /// Pozycja zamówienia maszyny
+    /// </summary>
+    public class MachineOrderPosition : GenericModel
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace IxneliaDbLib.Models
+{
+    /// <summary>
+    /// Zamówienie maszyny
+    /// </summary>
+    public class MachineOrders : GenericModel
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace IxneliaDbLib.Models
+{
+    /// <summary>
+    /// Rodzaj maszyny
+    /// </summary>
+    public class MachineSort : GenericModel
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace IxneliaDbLib.Models
+{
+    /// <summary>
+    /// Zadanie maszyny
+    /// </summary>
+    public class MachineTask : GenericModel
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace IxneliaDbLib.Models
+{
+    /// <summary>
+    /// Dokument maszyny
+    /// </summary>
+    public class MachineToDocument : GenericModel
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace IxneliaDbLib.Models
+{
+    /// <summary>
+    /// Wyposażenie maszyny
+    /// </summary>
+    public class MachineToEquipment : GenericModel
+    {
+    }
+}

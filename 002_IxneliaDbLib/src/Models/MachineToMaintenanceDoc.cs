@@ -1,0 +1,9 @@
+namespace IxneliaDbLib.Models
+{
+    /// <summary>
+    /// Dokument konserwacji maszyny
+    /// </summary>
+    public class MachineToMaintenanceDoc : GenericModel
+    {
+    }
+}

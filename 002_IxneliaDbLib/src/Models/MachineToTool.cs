@@ -1,0 +1,9 @@
+namespace IxneliaDbLib.Models
+{
+    /// <summary>
+    /// Narzędzie maszyny
+    /// </summary>
+    public class MachineToTool : GenericModel
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace IxneliaDbLib.Models
+{
+    /// <summary>
+    /// Grupa maszyn
+    /// </summary>
+    public class MachinesGroup : GenericModel
+    {
+    }
+}

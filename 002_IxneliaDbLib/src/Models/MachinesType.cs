@@ -1,0 +1,9 @@
+namespace IxneliaDbLib.Models
+{
+    /// <summary>
+    /// Typ maszyny
+    /// </summary>
+    public class MachinesType : GenericModel
+    {
+    }
+}

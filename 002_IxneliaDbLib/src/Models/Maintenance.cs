@@ -1,0 +1,9 @@
+namespace IxneliaDbLib.Models
+{
+    /// <summary>
+    /// Konserwacja
+    /// </summary>
+    public class Maintenance : GenericModel
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace IxneliaDbLib.Models
+{
+    /// <summary>
+    /// Pytanie konserwacji
+    /// </summary>
+    public class MaintenanceQuestion : GenericModel
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace IxneliaDbLib.Models
+{
+    /// <summary>
+    /// Roboczogodziny
+    /// </summary>
+    public class ManHour : GenericModel
+    {
+    }
+}

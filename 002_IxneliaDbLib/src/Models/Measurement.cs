@@ -1,0 +1,9 @@
+namespace IxneliaDbLib.Models
+{
+    /// <summary>
+    /// Pomiar
+    /// </summary>
+    public class Measurement : GenericModel
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace IxneliaDbLib.Models
+{
+    /// <summary>
+    /// Części zarezerwowane
+    /// </summary>
+    public class ReservedParts : GenericModel
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace IxneliaDbLib.Models
+{
+    /// <summary>
+    /// Zamówienie magazynowe
+    /// </summary>
+    public class WarehouseOrder : GenericModel
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace IxneliaDbLib.Models
+{
+    /// <summary>
+    /// Pozycja zamówienia magazynowego
+    /// </summary>
+    public class WarehouseOrderPosition : GenericModel
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace IxneliaDbLib.Models
+{
+    /// <summary>
+    /// Pozycja inwentaryzacji
+    /// </summary>
+    public class WarehouseStocktackingPosition : GenericModel
+    {
+        public virtual WarehouseStocktaking Stocktaking { get; set; }
+    }
+}
