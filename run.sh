@@ -6,7 +6,7 @@ cd "$(dirname "$0")"
 export IXNELIA_RUN=${IXNELIA_RUN:-/tmp/ixnelia} MONO_IOMAP=all
 
 missing=""
-for p in mono-complete mono-fastcgi-server4 nginx-light mariadb-server libmono-microsoft-web-infrastructure1.0-cil; do
+for p in mono-complete mono-fastcgi-server4 nginx-light mariadb-server libmono-microsoft-web-infrastructure1.0-cil curl; do
     dpkg -s "$p" >/dev/null 2>&1 || missing="$missing $p"
 done
 if [ -n "$missing" ]; then

@@ -2,7 +2,7 @@
 # Stops what start-web.sh started: nginx and Mono's FastCGI server.
 RUN_DIR=${IXNELIA_RUN:-/tmp/ixnelia}/web
 if [ -f "$RUN_DIR/nginx.pid" ]; then
-    nginx -c "$RUN_DIR/nginx.conf" -s stop || true
+    nginx -c "$RUN_DIR/nginx.conf" -s stop 2>/dev/null || true
 fi
 if [ -f "$RUN_DIR/fastcgi.pid" ]; then
     pid=$(cat "$RUN_DIR/fastcgi.pid")

@@ -42,11 +42,11 @@ namespace Tests.ElleNoApi {
         [Fact]
         public void NotFoundIs400WithThePolishMessageAndAnythingElse500() {
             var user = new User();
-            TestDb.Add(user);
-            var body = "{ \"WarehouseId\": 999, \"Positions\": [] }";
+            var warehouse = new Warehouse { Name = "Główny" };
+            TestDb.Add(user, warehouse);
 
-            var notFound = _api.Send(HttpMethod.Post, "api/warehouse/documents/outs", user.Id.ToString(), body);
-            var unexpected = _api.Send(HttpMethod.Post, "api/warehouse/documents/outs", "not-a-number", body);
+            var notFound = _api.Send(HttpMethod.Post, "api/warehouse/documents/outs", user.Id.ToString(), "{ \"WarehouseId\": 999, \"Positions\": [] }");
+            var unexpected = _api.Send(HttpMethod.Post, "api/warehouse/documents/outs", user.Id.ToString(), "{ \"WarehouseId\": " + warehouse.Id + " }");
 
             Assert.Equal(HttpStatusCode.BadRequest, notFound.StatusCode);
             var error = Api.Json(notFound);
