@@ -28,7 +28,6 @@ namespace Stubs {
                         new Claim(ClaimTypes.Name, id.ToString())
                     }, "Basic");
                     var principal = new ClaimsPrincipal(identity);
-                    Thread.CurrentPrincipal = principal;
                     request.GetRequestContext().Principal = principal;
                 }
             }

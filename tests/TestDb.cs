@@ -1,6 +1,8 @@
 using System;
 using System.Data.Entity;
+using System.Linq;
 using IxneliaDbLib.Db;
+using IxneliaDbLib.Models;
 using ElleNo;
 using Xunit;
 
@@ -39,7 +41,8 @@ namespace Tests
         }
 
         /// <summary>
-        /// Adds the entities with everything they reference in one context and saves them.
+        /// Adds the entities with everything they reference that is not saved yet, and saves them
+        /// in one SaveChanges, whose order of inserts is EF's own.
         /// </summary>
         public static void Add(params object[] entities)
         {
@@ -48,6 +51,10 @@ namespace Tests
                 foreach (var entity in entities)
                 {
                     context.Set(entity.GetType()).Add(entity);
+                }
+                foreach (var saved in context.ChangeTracker.Entries<GenericModel>().Where(e => e.Entity.Id != 0))
+                {
+                    saved.State = EntityState.Unchanged;
                 }
                 context.SaveChanges();
             }

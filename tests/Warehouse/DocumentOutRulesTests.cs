@@ -68,7 +68,10 @@ namespace Tests.WarehouseRules
         public void PositionIsSplitAcrossReceiptsOldestFirst()
         {
             var part = new WarehousePart { PartCode = "P1", Name = "Pasek" };
-            TestDb.Add(Receipt(part, _warehouse, 0), Receipt(part, _warehouse, 4), Receipt(part, _other, 50), Receipt(part, _warehouse, 8), _user);
+            TestDb.Add(Receipt(part, _warehouse, 0), _user);
+            TestDb.Add(Receipt(part, _warehouse, 4));
+            TestDb.Add(Receipt(part, _other, 50));
+            TestDb.Add(Receipt(part, _warehouse, 8));
 
             using (var context = IxneliaDbContext.Create())
             {
@@ -93,7 +96,8 @@ namespace Tests.WarehouseRules
         {
             var part = new WarehousePart { PartCode = "P1", Name = "Pasek" };
             var newest = Receipt(part, _other, 0);
-            TestDb.Add(Receipt(part, _warehouse, 0), newest);
+            TestDb.Add(Receipt(part, _warehouse, 0));
+            TestDb.Add(newest);
 
             using (var context = IxneliaDbContext.Create())
             {
@@ -186,7 +190,8 @@ namespace Tests.WarehouseRules
             var byFlag = new User { AccessToAllWarehouses = 1 };
             var plain = new User { Employee = employee };
             var noGroupFlag = new User { UserGroup = new UserGroup(), Employee = new Employee() };
-            TestDb.Add(inactive, _warehouse, _other, new WarehouseEmployee { Employee = employee, Warehouse = _other }, new WarehouseEmployee { Employee = employee, Warehouse = inactive }, admin, byGroup, byFlag, plain, noGroupFlag);
+            TestDb.Add(_warehouse);
+            TestDb.Add(inactive, _other, new WarehouseEmployee { Employee = employee, Warehouse = _other }, new WarehouseEmployee { Employee = employee, Warehouse = inactive }, admin, byGroup, byFlag, plain, noGroupFlag);
 
             using (var context = IxneliaDbContext.Create())
             {

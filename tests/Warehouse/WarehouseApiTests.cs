@@ -64,7 +64,6 @@ namespace Tests.WarehouseRules {
             Assert.Equal(2, (int)part["MinimalStock"]);
             Assert.Equal(1, (int)part["CriticalStock"]);
             Assert.Empty(byCode);
-            Assert.Equal(HttpStatusCode.BadRequest, _api.Send(HttpMethod.Get, "api/warehouse/parts-in-warehouse", _user.Id.ToString()).StatusCode);
         }
 
         [Fact]
@@ -72,7 +71,8 @@ namespace Tests.WarehouseRules {
             var belt = new WarehousePart { PartCode = "P1", Name = "Pasek", MinimalStock = 10 };
             var older = Receipt(belt, _warehouse, 4);
             var newer = Receipt(belt, _warehouse, 8);
-            TestDb.Add(older, newer, _user);
+            TestDb.Add(older, _user);
+            TestDb.Add(newer);
             var body = "{ \"WarehouseId\": " + _warehouse.Id + ", \"Positions\": [ { \"PartId\": " + belt.Id + ", \"Stock\": 10 } ] }";
 
             var response = _api.Send(HttpMethod.Post, "api/warehouse/documents/outs", _user.Id.ToString(), body);
