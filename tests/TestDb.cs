@@ -41,6 +41,14 @@ namespace Tests
         }
 
         /// <summary>
+        /// A receipt position with all of its stock left.
+        /// </summary>
+        public static WarehouseDocumentInPosition Receipt(WarehousePart part, Warehouse warehouse, decimal stock)
+        {
+            return new WarehouseDocumentInPosition { Part = part, Warehouse = warehouse, Stock = stock, LeftStock = stock };
+        }
+
+        /// <summary>
         /// Adds the entities with everything they reference that is not saved yet, and saves them
         /// in one SaveChanges, whose order of inserts is EF's own.
         /// </summary>

@@ -1,10 +1,7 @@
 // Stands in for SQL Server in the project's tests and runs: one client connection, speaking the
 // TDS requests that Mono's System.Data.SqlClient sends (PRELOGIN, LOGIN7, SQL batch, RPC
-// sp_executesql, transaction manager, attention) and running each statement on its own MariaDB
-// connection.
-using System.Collections.Concurrent;
+// sp_executesql, transaction manager) and running each statement on its own MariaDB connection.
 using System.Data;
-using System.Globalization;
 using System.Net.Sockets;
 using System.Numerics;
 using System.Text;
@@ -21,8 +18,6 @@ sealed class Session(TcpClient client, string mysql) : IDisposable
     MySqlConnection db;
     MySqlTransaction tx;
     long lastCount, txId;
-    volatile bool attention;
-    volatile MySqlCommand current;
     string database = "Ixnelia";
 
     public void Run()
@@ -32,22 +27,7 @@ sealed class Session(TcpClient client, string mysql) : IDisposable
             net = client.GetStream();
             w = new TdsWriter(net);
             Open();
-            // A reader thread so that an attention (cancel, timeout) can stop the running query.
-            var queue = new BlockingCollection<(int Type, int Status, byte[] Data)?>();
-            new Thread(() =>
-            {
-                try
-                {
-                    while (ReadMessage() is { } m)
-                    {
-                        if (m.Type == 0x06) { attention = true; if (Trace) Console.Error.WriteLine("attention"); try { current?.Cancel(); } catch { } }
-                        queue.Add(m);
-                    }
-                }
-                catch (Exception) { }
-                queue.Add(null);
-            }) { IsBackground = true }.Start();
-            while (queue.Take() is var (type, status, data))
+            while (ReadMessage() is var (type, status, data))
             {
                 // RESETCONNECTION (a pooled connection reused): like sp_reset_connection, end an open transaction.
                 if ((status & 0x08) != 0 && tx != null) { tx.Rollback(); tx.Dispose(); tx = null; }
@@ -58,8 +38,7 @@ sealed class Session(TcpClient client, string mysql) : IDisposable
                     case 0x01: Batch(Encoding.Unicode.GetString(data, SkipHeaders(data), data.Length - SkipHeaders(data)), null, false); break;
                     case 0x03: Rpc(data); break;
                     case 0x0E: TransactionRequest(data); break;
-                    case 0x06: attention = false; w.Done(0xFD, TdsWriter.Attn, 0, 0); w.Flush(true); break;
-                    default: w.Error(50000, $"TDS message type {type} is not supported"); w.Done(0xFD, TdsWriter.Err, 0, 0); w.Flush(true); break;
+                    default: throw new NotSupportedException($"TDS message type {type} is not supported");
                 }
             }
         }
@@ -74,14 +53,9 @@ sealed class Session(TcpClient client, string mysql) : IDisposable
     public void Open()
     {
         w ??= new TdsWriter(Stream.Null);
-        var csb = new MySqlConnectionStringBuilder(mysql)
-        {
-            AllowUserVariables = true, GuidFormat = MySqlGuidFormat.None, ConvertZeroDateTime = true, UseAffectedRows = false,
-        };
+        var csb = new MySqlConnectionStringBuilder(mysql) { UseAffectedRows = false };
         db = new MySqlConnection(csb.ConnectionString);
         db.Open();
-        using var cmd = new MySqlCommand("SET SESSION sql_mode = 'STRICT_TRANS_TABLES,ERROR_FOR_DIVISION_BY_ZERO,NO_ENGINE_SUBSTITUTION'", db);
-        cmd.ExecuteNonQuery();
     }
 
     public void Dispose()
@@ -165,16 +139,18 @@ sealed class Session(TcpClient client, string mysql) : IDisposable
         int request = r.U16();
         try
         {
-            if (request == 5) Begin(r.U8());
-            else if (request is 7 or 8)
+            if (request == 5)
             {
-                r.BVarChar();
-                bool again = r.Pos < d.Length && r.U8() != 0;
+                // BEGIN; Mono's SqlClient asks for READ COMMITTED, Entity Framework's default.
+                tx = db.BeginTransaction(IsolationLevel.ReadCommitted);
+                w.EnvChangeBytes(8, BitConverter.GetBytes(++txId), []);
+            }
+            else
+            {
+                // COMMIT (7) or ROLLBACK (8).
                 if (tx != null) { if (request == 7) tx.Commit(); else tx.Rollback(); tx.Dispose(); tx = null; }
                 w.EnvChangeBytes(request == 7 ? 9 : 10, [], BitConverter.GetBytes(txId));
-                if (again) Begin(r.U8());
             }
-            else throw new NotSupportedException($"transaction manager request {request} is not supported");
             w.Done(0xFD, 0, 0, 0);
         }
         catch (Exception e)
@@ -185,42 +161,20 @@ sealed class Session(TcpClient client, string mysql) : IDisposable
         w.Flush(true);
     }
 
-    void Begin(int isolation)
-    {
-        tx = db.BeginTransaction(isolation switch
-        {
-            1 => IsolationLevel.ReadUncommitted, 3 => IsolationLevel.RepeatableRead,
-            4 => IsolationLevel.Serializable, 5 => IsolationLevel.Snapshot, _ => IsolationLevel.ReadCommitted,
-        });
-        w.EnvChangeBytes(8, BitConverter.GetBytes(++txId), []);
-    }
-
     void Rpc(byte[] d)
     {
         var r = new Reader(d, SkipHeaders(d));
-        string proc = "?";
+        // The procedure by its id: 10 is sp_executesql.
+        if (r.U16() != 0xFFFF || r.U16() != 10) throw new NotSupportedException("only sp_executesql calls are supported");
+        r.U16();  // option flags
         var values = new List<(string Name, object Value)>();
-        try
+        while (r.Pos < d.Length)
         {
-            int nameLen = r.U16();
-            proc = nameLen == 0xFFFF ? (r.U16() == 10 ? "sp_executesql" : "?") : r.Chars(nameLen);
-            r.U16();  // option flags
-            while (r.Pos < d.Length && d[r.Pos] is not (0x80 or 0xFF or 0xFE))
-            {
-                string name = r.BVarChar();
-                r.U8();  // status flags
-                values.Add((name, r.Value()));
-            }
+            string name = r.BVarChar();
+            r.U8();  // status flags
+            values.Add((name, r.Value()));
         }
-        catch (Exception e) { proc = e.Message; values.Clear(); }
-        if (!proc.Equals("sp_executesql", StringComparison.OrdinalIgnoreCase) || values.Count == 0)
-        {
-            w.Error(2812, $"Could not run the procedure call: {proc}");
-            w.Done(0xFE, TdsWriter.Err, 0, 0);
-            w.Flush(true);
-            return;
-        }
-        var ps = values.Skip(2).Select(v => new MySqlParameter(v.Name.StartsWith('@') ? v.Name : "@" + v.Name, v.Value ?? DBNull.Value)).ToList();
+        var ps = values.Skip(2).Select(v => new MySqlParameter(v.Name, v.Value ?? DBNull.Value)).ToList();
         Batch((string)values[0].Value, ps, true);
     }
 
@@ -231,20 +185,16 @@ sealed class Session(TcpClient client, string mysql) : IDisposable
     {
         string error = null;
         int doneToken = rpc ? 0xFF : 0xFD;
-        List<List<Tok>> statements;
-        try { statements = TSql.Split(TSql.Tokenize(text)); }
-        catch (Exception e) { statements = []; error = e.Message; w.Error(102, "Incorrect syntax: " + e.Message); }
+        var statements = TSql.Split(TSql.Tokenize(text));
         if (Trace) Console.Error.WriteLine($"<< {text.Replace('\n', ' ')}" + (ps == null ? "" : " | " + string.Join(", ", ps.Select(p => $"{p.ParameterName}={p.Value}"))));
-        for (int s = 0; s < statements.Count && error == null && !attention; s++)
+        for (int s = 0; s < statements.Count && error == null; s++)
         {
-            bool last = s == statements.Count - 1 && !rpc;
-            int more = last ? 0 : TdsWriter.More;
+            int more = s == statements.Count - 1 && !rpc ? 0 : TdsWriter.More;
             string sql = null;
             try
             {
                 sql = TSql.Rewrite(statements[s], lastCount);
                 if (Trace) Console.Error.WriteLine($">> {sql}");
-                if (sql == null) { w.Done(doneToken, more, 0, 0); continue; }
                 Execute(sql, ps, doneToken, more, statements[s][0].U);
             }
             catch (Exception e)
@@ -260,8 +210,6 @@ sealed class Session(TcpClient client, string mysql) : IDisposable
             w.U8(0x79); w.U32(error == null ? 0 : 1);   // RETURNSTATUS
             w.Done(0xFE, error == null ? 0 : TdsWriter.Err, 0xE0, 0);
         }
-        else if (statements.Count == 0 && error == null) w.Done(0xFD, 0, 0, 0);
-        else if (error != null && statements.Count == 0) w.Done(0xFD, TdsWriter.Err, 0, 0);
         w.Flush(true);
         return error;
     }
@@ -270,39 +218,27 @@ sealed class Session(TcpClient client, string mysql) : IDisposable
     {
         using var cmd = new MySqlCommand(sql, db, tx);
         if (ps != null) foreach (var p in ps) cmd.Parameters.Add(p.Clone());
-        current = cmd;
-        try
+        using var reader = cmd.ExecuteReader();
+        if (reader.FieldCount == 0)
         {
-            if (attention) return;
-            using var reader = cmd.ExecuteReader();
-            int curCmd = verb switch { "SELECT" => 0xC1, "INSERT" => 0xC3, "DELETE" => 0xC4, "UPDATE" => 0xC5, _ => 0 };
-            long count = 0;
-            bool any = false;
-            do
-            {
-                if (reader.FieldCount == 0) continue;
-                var cols = reader.GetColumnSchema().Select(Col.From).ToArray();
-                w.U8(0x81);
-                w.U16(cols.Length);
-                foreach (var c in cols) c.WriteMeta(w);
-                count = 0;
-                while (!attention && reader.Read())
-                {
-                    w.U8(0xD1);
-                    for (int i = 0; i < cols.Length; i++) cols[i].WriteValue(w, reader.IsDBNull(i) ? null : reader.GetValue(i));
-                    count++;
-                }
-                w.Done(doneToken, more | TdsWriter.Count, 0xC1, count);
-                any = true;
-            } while (reader.NextResult());
-            if (!any)
-            {
-                count = Math.Max(reader.RecordsAffected, 0);
-                w.Done(doneToken, more | (curCmd != 0 ? TdsWriter.Count : 0), curCmd, count);
-            }
-            lastCount = count;
+            int curCmd = verb switch { "INSERT" => 0xC3, "DELETE" => 0xC4, "UPDATE" => 0xC5, _ => 0 };
+            lastCount = reader.RecordsAffected;
+            w.Done(doneToken, more | (curCmd != 0 ? TdsWriter.Count : 0), curCmd, lastCount);
+            return;
         }
-        finally { current = null; }
+        var cols = reader.GetColumnSchema().Select(Col.From).ToArray();
+        w.U8(0x81);
+        w.U16(cols.Length);
+        foreach (var c in cols) c.WriteMeta(w);
+        long count = 0;
+        while (reader.Read())
+        {
+            w.U8(0xD1);
+            for (int i = 0; i < cols.Length; i++) cols[i].WriteValue(w, reader.IsDBNull(i) ? null : reader.GetValue(i));
+            count++;
+        }
+        w.Done(doneToken, more | TdsWriter.Count, 0xC1, count);
+        lastCount = count;
     }
 
     /// <summary>Reads RPC parameters: TYPE_INFO then the value, as MS-TDS lays them out.</summary>
@@ -312,8 +248,7 @@ sealed class Session(TcpClient client, string mysql) : IDisposable
         public int U8() => d[Pos++];
         public int U16() { int v = BitConverter.ToUInt16(d, Pos); Pos += 2; return v; }
         public byte[] Take(int n) { var b = d[Pos..(Pos + n)]; Pos += n; return b; }
-        public string Chars(int n) => Encoding.Unicode.GetString(Take(n * 2));
-        public string BVarChar() => Chars(U8());
+        public string BVarChar() => Encoding.Unicode.GetString(Take(U8() * 2));
         ulong U64() { ulong v = BitConverter.ToUInt64(d, Pos); Pos += 8; return v; }
 
         static BigInteger Unsigned(byte[] b) => new(b, isUnsigned: true);
@@ -334,7 +269,7 @@ sealed class Session(TcpClient client, string mysql) : IDisposable
             int type = U8();
             switch (type)
             {
-                case 0x26: case 0x68: case 0x6D: case 0x6E: case 0x6F: case 0x24:   // INTN BITN FLTN MONEYN DATETIMN GUID
+                case 0x26: case 0x68: case 0x6F:   // INTN BITN DATETIMN
                 {
                     U8();
                     int len = U8();
@@ -342,19 +277,11 @@ sealed class Session(TcpClient client, string mysql) : IDisposable
                     var b = Take(len);
                     return (type, len) switch
                     {
-                        (0x26, 1) => b[0],
-                        (0x26, 2) => BitConverter.ToInt16(b),
                         (0x26, 4) => BitConverter.ToInt32(b),
                         (0x26, _) => BitConverter.ToInt64(b),
                         (0x68, _) => b[0] != 0,
-                        (0x6D, 4) => BitConverter.ToSingle(b),
-                        (0x6D, _) => BitConverter.ToDouble(b),
-                        (0x6E, 4) => BitConverter.ToInt32(b) / 10000m,
-                        (0x6E, _) => ((long)BitConverter.ToInt32(b) << 32 | BitConverter.ToUInt32(b, 4)) / 10000m,
-                        (0x6F, 4) => new DateTime(1900, 1, 1).AddDays(BitConverter.ToUInt16(b)).AddMinutes(BitConverter.ToUInt16(b, 2)),
-                        (0x6F, _) => new DateTime(1900, 1, 1).AddDays(BitConverter.ToInt32(b))
+                        _ => new DateTime(1900, 1, 1).AddDays(BitConverter.ToInt32(b))
                             .AddTicks((long)Math.Round(BitConverter.ToUInt32(b, 4) * (decimal)TimeSpan.TicksPerSecond / 300 / 10000) * 10000),
-                        _ => new Guid(b).ToString(),
                     };
                 }
                 case 0x6A: case 0x6C:   // DECIMALN NUMERICN
@@ -366,44 +293,27 @@ sealed class Session(TcpClient client, string mysql) : IDisposable
                     var v = (decimal)Unsigned(Take(len - 1)) / (decimal)BigInteger.Pow(10, scale);
                     return sign == 0 ? -v : v;
                 }
-                case 0x28:              // DATEN
-                    return U8() == 0 ? null : Date(Take(3));
-                case 0x29: case 0x2A: case 0x2B:   // TIMEN DATETIME2N DATETIMEOFFSETN
+                case 0x2A:              // DATETIME2N
                 {
                     int scale = U8(), len = U8();
                     if (len == 0) return null;
-                    int timeLen = len - (type == 0x29 ? 0 : 3) - (type == 0x2B ? 2 : 0);
-                    long time = (long)Unsigned(Take(timeLen)) * (long)Math.Pow(10, 7 - scale);
-                    if (type == 0x29) return TimeSpan.FromTicks(time);
-                    var dt = Date(Take(3)).AddTicks(time);
-                    if (type == 0x2B) dt = dt.AddMinutes(BitConverter.ToInt16(Take(2)));
-                    return dt;
+                    long time = (long)Unsigned(Take(len - 3)) * (long)Math.Pow(10, 7 - scale);
+                    return Date(Take(3)).AddTicks(time);
                 }
-                case 0xE7: case 0xEF: case 0xA7: case 0xAF: case 0xA5: case 0xAD:   // (N)(VAR)CHAR, (VAR)BINARY
+                case 0xE7:              // NVARCHAR, (max) as PLP
                 {
                     int max = U16();
-                    bool text = type is not (0xA5 or 0xAD);
-                    if (text) Take(5);  // collation
+                    Take(5);  // collation
                     byte[] b;
                     if (max == 0xFFFF) b = Plp();
                     else { int len = U16(); b = len == 0xFFFF ? null : Take(len); }
-                    if (b == null || !text) return b;
-                    return type is 0xE7 or 0xEF ? Encoding.Unicode.GetString(b) : Encoding.Latin1.GetString(b);
-                }
-                case 0x63: case 0x23: case 0x22:   // NTEXT TEXT IMAGE
-                {
-                    Take(4);
-                    if (type != 0x22) Take(5);
-                    int len = BitConverter.ToInt32(Take(4));
-                    if (len < 0) return null;
-                    var b = Take(len);
-                    return type == 0x63 ? Encoding.Unicode.GetString(b) : type == 0x23 ? Encoding.Latin1.GetString(b) : b;
-                }
-                case 0xF1:              // XML
-                {
-                    if (U8() != 0) throw new NotSupportedException("typed XML parameters are not supported");
-                    var b = Plp();
                     return b == null ? null : Encoding.Unicode.GetString(b);
+                }
+                case 0x63:              // NTEXT: Mono's SqlClient sends long statements so
+                {
+                    Take(4 + 5);  // max length, collation
+                    int len = BitConverter.ToInt32(Take(4));
+                    return len < 0 ? null : Encoding.Unicode.GetString(Take(len));
                 }
                 default:
                     throw new NotSupportedException($"parameter type 0x{type:X2} is not supported");

@@ -60,11 +60,11 @@ sealed class TdsWriter(Stream stream)
     public void Error(int number, string message) => Token(0xAA, w =>
     {
         w.U32(number); w.U8(1); w.U8(16);
-        w.UsVarChar(message.Length > 4000 ? message[..4000] : message);
+        w.UsVarChar(message);
         w.BVarChar("SqlServerStandIn"); w.BVarChar(""); w.U32(1);
     });
 
-    public const int More = 0x01, Err = 0x02, Count = 0x10, Attn = 0x20;
+    public const int More = 0x01, Err = 0x02, Count = 0x10;
 
     /// <summary>DONE (0xFD), DONEPROC (0xFE) or DONEINPROC (0xFF).</summary>
     public void Done(int token, int status, int curCmd, long rows)
@@ -76,10 +76,10 @@ sealed class TdsWriter(Stream stream)
 /// <summary>A result column as sent to the client, chosen from MariaDB's column type.</summary>
 sealed class Col
 {
-    public enum Kind { Int, Bit, Dec, Float, DateTime, DateTime2, NVarChar, VarBinary }
+    public enum Kind { Int, Bit, Dec, Float, DateTime, NVarChar, VarBinary }
     public string Name;
     public Kind K;
-    public int Len;          // INTN/FLTN byte size, DECIMALN byte size, string/binary max bytes (-1: max)
+    public int Len;          // INTN byte size, DECIMALN byte size, string/binary max bytes (-1: max)
     public byte Prec, Scale;
 
     public static Col From(DbColumn c)
@@ -88,31 +88,23 @@ sealed class Col
         long size = c.ColumnSize ?? 0;
         switch (((MySqlDbColumn)c).ProviderType)
         {
-            case MySqlDbType.Bool:
-            case MySqlDbType.Byte:      // signed TINYINT: only from CASE over bit values here
+            case MySqlDbType.Bool:      // TINYINT(1)
                 col.K = Kind.Bit; col.Len = 1; break;
-            case MySqlDbType.UByte:
-                col.K = Kind.Int; col.Len = 1; break;
-            case MySqlDbType.Int16:
-                col.K = Kind.Int; col.Len = 2; break;
-            case MySqlDbType.UInt16: case MySqlDbType.Int24: case MySqlDbType.UInt24: case MySqlDbType.Int32:
-            case MySqlDbType.Year: case MySqlDbType.Null:
+            case MySqlDbType.Int32:
                 col.K = Kind.Int; col.Len = 4; break;
-            case MySqlDbType.UInt32: case MySqlDbType.Int64: case MySqlDbType.UInt64: case MySqlDbType.Bit:
+            case MySqlDbType.Int64:
                 col.K = Kind.Int; col.Len = 8; break;
-            case MySqlDbType.Decimal: case MySqlDbType.NewDecimal:
+            case MySqlDbType.NewDecimal:
                 int p = Math.Clamp(c.NumericPrecision ?? 38, 1, 38);
                 col.K = Kind.Dec; col.Prec = (byte)p; col.Scale = (byte)Math.Min(c.NumericScale ?? 0, p);
                 col.Len = p <= 9 ? 5 : p <= 19 ? 9 : p <= 28 ? 13 : 17;
                 break;
             case MySqlDbType.Double:
                 col.K = Kind.Float; col.Len = 8; break;
-            case MySqlDbType.Float:
-                col.K = Kind.Float; col.Len = 4; break;
-            case MySqlDbType.DateTime: case MySqlDbType.Timestamp: case MySqlDbType.Date: case MySqlDbType.Newdate:
-                col.K = (c.NumericScale ?? 0) > 3 ? Kind.DateTime2 : Kind.DateTime; col.Len = 8; break;
+            case MySqlDbType.DateTime:
+                col.K = Kind.DateTime; col.Len = 8; break;
             case MySqlDbType.Blob: case MySqlDbType.TinyBlob: case MySqlDbType.MediumBlob: case MySqlDbType.LongBlob:
-            case MySqlDbType.Binary: case MySqlDbType.VarBinary: case MySqlDbType.Geometry:
+            case MySqlDbType.Binary: case MySqlDbType.VarBinary:
                 col.K = Kind.VarBinary; col.Len = size > 0 && size <= 8000 ? (int)size : -1; break;
             default:
                 col.K = Kind.NVarChar; col.Len = size > 0 && size <= 4000 ? (int)size * 2 : -1; break;
@@ -131,7 +123,6 @@ sealed class Col
             case Kind.Dec: w.U8(0x6A); w.U8(Len); w.U8(Prec); w.U8(Scale); break;
             case Kind.Float: w.U8(0x6D); w.U8(Len); break;
             case Kind.DateTime: w.U8(0x6F); w.U8(8); break;
-            case Kind.DateTime2: w.U8(0x2A); w.U8(7); break;
             case Kind.NVarChar: w.U8(0xE7); w.U16(Len < 0 ? 0xFFFF : Len); w.Bytes(TdsWriter.Collation); break;
             case Kind.VarBinary: w.U8(0xA5); w.U16(Len < 0 ? 0xFFFF : Len); break;
         }
@@ -140,7 +131,7 @@ sealed class Col
 
     public void WriteValue(TdsWriter w, object v)
     {
-        if (v == null || v is DBNull)
+        if (v == null)
         {
             if (Len < 0) w.U64(-1);                               // PLP null
             else if (K is Kind.NVarChar or Kind.VarBinary) w.U16(0xFFFF);
@@ -155,47 +146,29 @@ sealed class Col
                 for (int i = 0; i < Len; i++) w.U8((int)(l >> (8 * i)));
                 break;
             case Kind.Bit:
-                w.U8(1); w.U8(Convert.ToBoolean(v, CultureInfo.InvariantCulture) ? 1 : 0); break;
+                w.U8(1); w.U8((bool)v ? 1 : 0); break;
             case Kind.Dec:
-                decimal d = Math.Round(Convert.ToDecimal(v, CultureInfo.InvariantCulture), Scale, MidpointRounding.AwayFromZero);
+                decimal d = Math.Round((decimal)v, Scale, MidpointRounding.AwayFromZero);
                 var mag = BigInteger.Parse(Math.Abs(d).ToString("F" + Scale, CultureInfo.InvariantCulture).Replace(".", ""));
                 var bytes = mag.ToByteArray(isUnsigned: true);
                 w.U8(Len); w.U8(d < 0 ? 0 : 1);
                 for (int i = 0; i < Len - 1; i++) w.U8(i < bytes.Length ? bytes[i] : 0);
                 break;
             case Kind.Float:
-                w.U8(Len);
-                if (Len == 4) w.U32(BitConverter.SingleToInt32Bits(Convert.ToSingle(v, CultureInfo.InvariantCulture)));
-                else w.U64(BitConverter.DoubleToInt64Bits(Convert.ToDouble(v, CultureInfo.InvariantCulture)));
-                break;
+                w.U8(8); w.U64(BitConverter.DoubleToInt64Bits((double)v)); break;
             case Kind.DateTime:
             {
-                var dt = v is DateTime x ? x : Convert.ToDateTime(v.ToString(), CultureInfo.InvariantCulture);
+                var dt = (DateTime)v;
                 long ticks300 = (long)Math.Round(dt.TimeOfDay.Ticks * 300m / TimeSpan.TicksPerSecond);
                 int days = (int)(dt.Date - new DateTime(1900, 1, 1)).TotalDays;
                 if (ticks300 >= 300L * 86400) { ticks300 = 0; days++; }
                 w.U8(8); w.U32(days); w.U32(ticks300);
                 break;
             }
-            case Kind.DateTime2:
-            {
-                var dt = v is DateTime x ? x : Convert.ToDateTime(v.ToString(), CultureInfo.InvariantCulture);
-                long time = dt.TimeOfDay.Ticks;
-                int days = (int)(dt.Date - DateTime.MinValue).TotalDays;
-                w.U8(8);
-                for (int i = 0; i < 5; i++) w.U8((int)(time >> (8 * i)));
-                w.U8(days); w.U8(days >> 8); w.U8(days >> 16);
-                break;
-            }
             case Kind.NVarChar:
-            {
-                string s = v as string ?? (v is byte[] b ? Encoding.UTF8.GetString(b) : Convert.ToString(v, CultureInfo.InvariantCulture));
-                WriteBytes(w, Encoding.Unicode.GetBytes(s));
-                break;
-            }
+                WriteBytes(w, Encoding.Unicode.GetBytes((string)v)); break;
             case Kind.VarBinary:
-                WriteBytes(w, v as byte[] ?? Encoding.UTF8.GetBytes(Convert.ToString(v, CultureInfo.InvariantCulture)));
-                break;
+                WriteBytes(w, (byte[])v); break;
         }
     }
 

@@ -16,13 +16,6 @@ ixnelia_start_db() {
     init=""
     if [ -n "${1:-}" ]; then init="$(cd "$(dirname "$1")" && pwd)/$(basename "$1")"; fi
     mkdir -p "$run"
-
-    if ! command -v mariadbd >/dev/null 2>&1 && [ ! -x /usr/sbin/mariadbd ]; then
-        echo "installing mariadb-server"
-        DEBIAN_FRONTEND=noninteractive apt-get update -qq >/dev/null &&
-        DEBIAN_FRONTEND=noninteractive apt-get install -y -qq --no-install-recommends mariadb-server >/dev/null ||
-            { echo "start-db: could not install mariadb-server" >&2; return 1; }
-    fi
     export PATH="$PATH:/usr/sbin"
 
     cat > "$run/my.cnf" <<CNF
@@ -75,9 +68,4 @@ CNF
     return 1
 }
 
-if [ "${BASH_SOURCE[0]}" = "$0" ]; then
-    ixnelia_start_db "$@"
-    exit $?
-else
-    ixnelia_start_db "$@"
-fi
+ixnelia_start_db "$@"

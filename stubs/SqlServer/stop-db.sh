@@ -13,4 +13,4 @@ ixnelia_stop_db() {
     done
     return 0
 }
-if [ "${BASH_SOURCE[0]}" = "$0" ]; then ixnelia_stop_db; else ixnelia_stop_db; fi
+ixnelia_stop_db

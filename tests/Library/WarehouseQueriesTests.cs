@@ -22,11 +22,6 @@ namespace Tests.Library
             return new WarehousePart { PartCode = code, Name = "Część " + code, BarCode = "590" + code, MinimalStock = minimalStock, CriticalStock = 1 };
         }
 
-        private static WarehouseDocumentInPosition Receipt(WarehousePart part, Warehouse warehouse, decimal stock)
-        {
-            return new WarehouseDocumentInPosition { Part = part, Warehouse = warehouse, Stock = stock, LeftStock = stock };
-        }
-
         private static WarehouseDocumentOutPosition Issue(WarehousePart part, Warehouse warehouse, decimal stock)
         {
             return new WarehouseDocumentOutPosition { Part = part, Warehouse = warehouse, Stock = stock };
@@ -40,10 +35,10 @@ namespace Tests.Library
             var gone = Part("G1");
             var elsewhere = Part("E1");
             TestDb.Add(
-                Receipt(bolt, _warehouse, 10), Receipt(bolt, _warehouse, 5), Issue(bolt, _warehouse, 4),
-                Receipt(nut, _warehouse, 3),
-                Receipt(gone, _warehouse, 2), Issue(gone, _warehouse, 2),
-                Receipt(elsewhere, _other, 7), Issue(bolt, _other, 1));
+                TestDb.Receipt(bolt, _warehouse, 10), TestDb.Receipt(bolt, _warehouse, 5), Issue(bolt, _warehouse, 4),
+                TestDb.Receipt(nut, _warehouse, 3),
+                TestDb.Receipt(gone, _warehouse, 2), Issue(gone, _warehouse, 2),
+                TestDb.Receipt(elsewhere, _other, 7), Issue(bolt, _other, 1));
 
             using (var context = IxneliaDbContext.Create())
             {
@@ -67,7 +62,7 @@ namespace Tests.Library
             var producer = new Contractor { Name = "Producent" };
             var bolt = Part("B1", minimalStock: 20);
             bolt.Producer = producer;
-            TestDb.Add(Receipt(bolt, _warehouse, 10), Issue(bolt, _warehouse, 4), Receipt(bolt, _other, 100));
+            TestDb.Add(TestDb.Receipt(bolt, _warehouse, 10), Issue(bolt, _warehouse, 4), TestDb.Receipt(bolt, _other, 100));
 
             using (var context = IxneliaDbContext.Create())
             {

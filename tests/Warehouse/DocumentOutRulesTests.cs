@@ -28,11 +28,6 @@ namespace Tests.WarehouseRules
             return new LibDocumentOutService(context, new RestUserPreferences(context), RestDbContextFactory.Instance);
         }
 
-        private static WarehouseDocumentInPosition Receipt(WarehousePart part, Warehouse warehouse, decimal left)
-        {
-            return new WarehouseDocumentInPosition { Part = part, Warehouse = warehouse, Stock = left, LeftStock = left };
-        }
-
         [Fact]
         public void NumberIsOneAboveTheHighestOfTheYearAndType()
         {
@@ -68,10 +63,10 @@ namespace Tests.WarehouseRules
         public void PositionIsSplitAcrossReceiptsOldestFirst()
         {
             var part = new WarehousePart { PartCode = "P1", Name = "Pasek" };
-            TestDb.Add(Receipt(part, _warehouse, 0), _user);
-            TestDb.Add(Receipt(part, _warehouse, 4));
-            TestDb.Add(Receipt(part, _other, 50));
-            TestDb.Add(Receipt(part, _warehouse, 8));
+            TestDb.Add(TestDb.Receipt(part, _warehouse, 0), _user);
+            TestDb.Add(TestDb.Receipt(part, _warehouse, 4));
+            TestDb.Add(TestDb.Receipt(part, _other, 50));
+            TestDb.Add(TestDb.Receipt(part, _warehouse, 8));
 
             using (var context = IxneliaDbContext.Create())
             {
@@ -95,8 +90,8 @@ namespace Tests.WarehouseRules
         public void WithoutStockLeftThePartsNewestReceiptTakesItAll()
         {
             var part = new WarehousePart { PartCode = "P1", Name = "Pasek" };
-            var newest = Receipt(part, _other, 0);
-            TestDb.Add(Receipt(part, _warehouse, 0));
+            var newest = TestDb.Receipt(part, _other, 0);
+            TestDb.Add(TestDb.Receipt(part, _warehouse, 0));
             TestDb.Add(newest);
 
             using (var context = IxneliaDbContext.Create())
@@ -119,7 +114,7 @@ namespace Tests.WarehouseRules
         public void StockBelowMinimumRaisesAReminder()
         {
             var part = new WarehousePart { PartCode = "P1", Name = "Pasek", MinimalStock = 10 };
-            TestDb.Add(Receipt(part, _warehouse, 5), _user);
+            TestDb.Add(TestDb.Receipt(part, _warehouse, 5), _user);
 
             long documentId;
             using (var context = IxneliaDbContext.Create())
@@ -155,7 +150,7 @@ namespace Tests.WarehouseRules
             var belt = new WarehousePart { PartCode = "P1", Name = "Pasek", MinimalStock = 10 };
             var filter = new WarehousePart { PartCode = "F1", Name = "Filtr", MinimalStock = 3 };
             var document = new WarehouseDocumentOut { SourceWarehouse = _warehouse };
-            TestDb.Add(Receipt(belt, _warehouse, 5), Receipt(filter, _warehouse, 1), document, _user);
+            TestDb.Add(TestDb.Receipt(belt, _warehouse, 5), TestDb.Receipt(filter, _warehouse, 1), document, _user);
             using (var context = IxneliaDbContext.Create())
             {
                 context.Remindes.Add(new Reminder { IdRelatedObject = document.Id, ReminderType = context.ReminderTypes.First(t => t.Name == "Magazyn"), EventDesc = "stary" });

@@ -17,10 +17,6 @@ namespace Tests.WarehouseRules {
             TestDb.Reset();
         }
 
-        private static WarehouseDocumentInPosition Receipt(WarehousePart part, Warehouse warehouse, decimal stock) {
-            return new WarehouseDocumentInPosition { Part = part, Warehouse = warehouse, Stock = stock, LeftStock = stock };
-        }
-
         [Fact]
         public void WarehousesAreTheActiveOnesByName() {
             TestDb.Add(_warehouse, new Warehouse { Name = "Archiwum", IsActive = false }, new Warehouse { Name = "Biuro", IsActive = true });
@@ -49,7 +45,7 @@ namespace Tests.WarehouseRules {
         public void PartsInWarehouseHaveStockAboveZero() {
             var belt = new WarehousePart { PartCode = "P1", Name = "Pasek", BarCode = "5901", MinimalStock = 2, CriticalStock = 1 };
             var filter = new WarehousePart { PartCode = "F1", Name = "Filtr" };
-            TestDb.Add(Receipt(belt, _warehouse, 5), Receipt(filter, _warehouse, 1), new WarehouseDocumentOutPosition { Part = filter, Warehouse = _warehouse, Stock = 1 }, _user);
+            TestDb.Add(TestDb.Receipt(belt, _warehouse, 5), TestDb.Receipt(filter, _warehouse, 1), new WarehouseDocumentOutPosition { Part = filter, Warehouse = _warehouse, Stock = 1 }, _user);
             var path = "api/warehouse/parts-in-warehouse?warehouseId=" + _warehouse.Id;
 
             var found = Api.Json(_api.Send(HttpMethod.Get, path, _user.Id.ToString()))["Parts"];
@@ -69,8 +65,8 @@ namespace Tests.WarehouseRules {
         [Fact]
         public void CreatingAnIssueDocumentDrawsFromTheReceipts() {
             var belt = new WarehousePart { PartCode = "P1", Name = "Pasek", MinimalStock = 10 };
-            var older = Receipt(belt, _warehouse, 4);
-            var newer = Receipt(belt, _warehouse, 8);
+            var older = TestDb.Receipt(belt, _warehouse, 4);
+            var newer = TestDb.Receipt(belt, _warehouse, 8);
             TestDb.Add(older, _user);
             TestDb.Add(newer);
             var body = "{ \"WarehouseId\": " + _warehouse.Id + ", \"Positions\": [ { \"PartId\": " + belt.Id + ", \"Stock\": 10 } ] }";

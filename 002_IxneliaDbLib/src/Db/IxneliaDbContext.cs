@@ -29,8 +29,9 @@ namespace IxneliaDbLib.Db
             // alive when they are first read; touching a navigation after disposal throws.
             Configuration.LazyLoadingEnabled = true;
             // With automatic change detection off, edits to tracked entities are not noticed until
-            // DetectChanges runs; SaveChanges still calls it by default, but queries and Find do
-            // not see pending property edits through the change tracker first.
+            // DetectChanges runs, and SaveChanges does not run it either; entities that are edited
+            // after loading are change-tracking proxies (all mapped properties virtual), which
+            // report their own edits.
             Configuration.AutoDetectChangesEnabled = false;
         }
 
