@@ -15,6 +15,8 @@ if [ -n "$missing" ]; then
 fi
 
 dotnet build -nologo -v q tests/Tests.csproj
+# The tests get a database of their own, which they empty as they go.
+if [ "${1:-test}" = test ]; then IXNELIA_RUN=$IXNELIA_RUN/tests; fi
 bash stubs/SqlServer/start-db.sh 002_IxneliaDbLib/schema.sql
 
 case "${1:-test}" in
