@@ -65,7 +65,6 @@ namespace Tests.ElleNoApi {
 
             using (var context = IxneliaDbContext.Create()) {
                 context.ApplicationSettings.Find(first.Id).Name = "Zmieniona";
-                context.ChangeTracker.DetectChanges();
                 context.SaveChanges();
             }
             Assert.Equal("Pierwsza", ApplicationSettingsCache.Settings.Name);

@@ -29,10 +29,15 @@ namespace IxneliaDbLib.Db
             // alive when they are first read; touching a navigation after disposal throws.
             Configuration.LazyLoadingEnabled = true;
             // With automatic change detection off, edits to tracked entities are not noticed until
-            // DetectChanges runs, and SaveChanges does not run it either; entities that are edited
-            // after loading are change-tracking proxies (all mapped properties virtual), which
-            // report their own edits.
+            // DetectChanges runs; SaveChanges below still calls it, but queries and Find do not see
+            // pending property edits through the change tracker first.
             Configuration.AutoDetectChangesEnabled = false;
+        }
+
+        public override int SaveChanges()
+        {
+            ChangeTracker.DetectChanges();
+            return base.SaveChanges();
         }
 
         public static IxneliaDbContext Create()

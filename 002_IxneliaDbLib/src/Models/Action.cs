@@ -93,7 +93,7 @@ namespace IxneliaDbLib.Models
             {
                 // magiczna formula ;D
                 // pierwsze dzielenie jest wazne, ze wzgledu na to, ze w programie wartosci sa liczone od 0
-                return ((int)Math.Round(value / Frequency) - 1) * Frequency + ReminderFrom;
+                return (int)Math.Floor((value - ReminderFrom) / Frequency) * Frequency + ReminderFrom;
             }
 
             return ReminderFrom;
@@ -110,8 +110,8 @@ namespace IxneliaDbLib.Models
                 return (int)value;
             if (Periodic == true)
             {
-                // The same formula as getCurrentFrom, with ReminderTo. The example gives 210.
-                return ((int)Math.Round(value / Frequency) - 1) * Frequency + ReminderTo;
+                // The same period as getCurrentFrom, with ReminderTo. The example gives 210.
+                return (int)Math.Floor((value - ReminderFrom) / Frequency) * Frequency + ReminderTo;
             }
 
             return ReminderTo;

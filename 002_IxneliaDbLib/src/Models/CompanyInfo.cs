@@ -63,6 +63,6 @@ namespace IxneliaDbLib.Models
         /// <summary>
         /// Sąd rejonowy
         /// </summary>
-        public decimal DistrictCourt { get; set; }
+        public String DistrictCourt { get; set; }
     }
 }

@@ -36,6 +36,11 @@ namespace IxneliaDbLib.Settings
                     for (var databaseNode = defConnElement.FirstNode; databaseNode != null; databaseNode = databaseNode.NextNode)
                     {
                         var databaseElement = databaseNode as XElement;
+                        if (databaseElement == null)
+                        {
+                            // Comments and text between the Database elements are skipped.
+                            continue;
+                        }
                         // A missing child element leaves that property null.
                         var db = new DatabaseSettings
                         {

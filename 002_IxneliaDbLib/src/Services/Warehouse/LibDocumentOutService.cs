@@ -139,22 +139,25 @@ namespace IxneliaDbLib.Services.Warehouse
         {
             // A separate context returns the stored positions, not the edited ones. A document not
             // yet saved is not found, so nothing is removed.
-            WarehouseDocumentOut originalDocument = _dbContextFactory.Create().WarehouseDocumentsOut.Find(editedDocument.Id);
-            if (originalDocument != null)
+            using (var originalContext = _dbContextFactory.Create())
             {
-                // find removed positions
-                var removedOutPos = originalDocument.StocksToRemove
-                    .Where(p => (editedDocument.StocksToRemove.Find(p2 => p2.Id == p.Id)) == null);
-                foreach (WarehouseDocumentOutPosition p in removedOutPos)
+                WarehouseDocumentOut originalDocument = originalContext.WarehouseDocumentsOut.Find(editedDocument.Id);
+                if (originalDocument != null)
                 {
-                    if (p.RepairReviewUsedPart != null)
+                    // find removed positions
+                    var removedOutPos = originalDocument.StocksToRemove
+                        .Where(p => (editedDocument.StocksToRemove.Find(p2 => p2.Id == p.Id)) == null);
+                    foreach (WarehouseDocumentOutPosition p in removedOutPos)
                     {
-                        // Loaded again through _dbContext because an entity from the other context
-                        // cannot be removed from this one.
-                        RepairUsedParts usedPart = _dbContext.RepairUsedParts.Find(p.RepairReviewUsedPart.Id);
-                        if (usedPart != null)
+                        if (p.RepairReviewUsedPart != null)
                         {
-                            _dbContext.RepairUsedParts.Remove(usedPart);
+                            // Loaded again through _dbContext because an entity from the other context
+                            // cannot be removed from this one.
+                            RepairUsedParts usedPart = _dbContext.RepairUsedParts.Find(p.RepairReviewUsedPart.Id);
+                            if (usedPart != null)
+                            {
+                                _dbContext.RepairUsedParts.Remove(usedPart);
+                            }
                         }
                     }
                 }
