@@ -10,7 +10,7 @@ namespace ElleNo.Db {
             }
         }
 
-        public new IxneliaDbContext Create() {
+        public IxneliaDbContext Create() {
             return IxneliaDbContext.Create();
         }
     }

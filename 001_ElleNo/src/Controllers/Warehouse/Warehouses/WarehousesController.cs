@@ -10,7 +10,7 @@ namespace ElleNo.Controllers.Warehouse.Warehouses {
         [Route("")]
         public Task<List<AWarehouse>> Get() {
             var facade = new GetWarehousesFacade();
-            return facade.GetWarehousessync();
+            return facade.GetWarehousesAsync();
         }
     }
 }

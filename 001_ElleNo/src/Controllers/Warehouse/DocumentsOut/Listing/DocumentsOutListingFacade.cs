@@ -19,7 +19,7 @@ namespace ElleNo.Controllers.Warehouse.DocumentsOut.Listing {
                             Id = src.SourceWarehouse.Id,
                             Name = src.SourceWarehouse.Name
                         },
-                        IssuingDocumentPerson = new DocumentsOutListingResponse.DocumentOutEnmployee {
+                        IssuingDocumentPerson = new DocumentsOutListingResponse.DocumentOutEmployee {
                             Id = src.IssuingDocumentPerson.Id,
                             Name = src.IssuingDocumentPerson.Name,
                             Surname = src.IssuingDocumentPerson.Surname

@@ -9,7 +9,7 @@ namespace ElleNo.Controllers.Warehouse.DocumentsOut.Listing {
             public long Id;
             public DateTime CreatedAt;
             public DocumentOutWarehouse Warehouse;
-            public DocumentOutEnmployee IssuingDocumentPerson;
+            public DocumentOutEmployee IssuingDocumentPerson;
         }
 
         public class DocumentOutWarehouse {
@@ -17,7 +17,7 @@ namespace ElleNo.Controllers.Warehouse.DocumentsOut.Listing {
             public string Name;
         }
 
-        public class DocumentOutEnmployee {
+        public class DocumentOutEmployee {
             public long Id;
             public string Name;
             public string Surname;

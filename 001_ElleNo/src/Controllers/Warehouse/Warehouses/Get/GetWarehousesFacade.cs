@@ -6,7 +6,7 @@ using ElleNo.Models.Warehouse;
 
 namespace ElleNo.Controllers.Warehouse.Warehouses.Get {
     public class GetWarehousesFacade {
-        public Task<List<AWarehouse>> GetWarehousessync() {
+        public Task<List<AWarehouse>> GetWarehousesAsync() {
             return Task<List<AWarehouse>>.Factory.StartNew(GetWarehouses);
         }
 
@@ -14,10 +14,10 @@ namespace ElleNo.Controllers.Warehouse.Warehouses.Get {
             using (var dbContext = IxneliaDbContext.Create()) {
                 return dbContext.Warehouse
                     .Where(w => w.IsActive)
-                    .OrderBy(p => p.Name)
-                    .Select(p => new AWarehouse {
-                        Id = p.Id,
-                        Name = p.Name
+                    .OrderBy(w => w.Name)
+                    .Select(w => new AWarehouse {
+                        Id = w.Id,
+                        Name = w.Name
                     })
                     .ToList();
             }
