@@ -23,7 +23,7 @@ namespace IxneliaDbLib.Db
         /// Passing true makes the context own the connection, so disposing the context also
         /// disposes the SqlConnection created in Create.
         /// </summary>
-        protected IxneliaDbContext(System.Data.Common.DbConnection connectionString) : base(connectionString, true)
+        protected IxneliaDbContext(System.Data.Common.DbConnection connection) : base(connection, true)
         {
             // Lazy loading needs navigation properties to be virtual and the context to still be
             // alive when they are first read; touching a navigation after disposal throws.
@@ -324,8 +324,8 @@ namespace IxneliaDbLib.Db
             // Find checks the entities already tracked by this context before querying the
             // database, so a record added but not yet saved can be returned. The key is passed as
             // a long, so this only works for entities whose single key property is a long.
-            var employee = Set<T>().Find(id);
-            if (employee == null)
+            var record = Set<T>().Find(id);
+            if (record == null)
             {
                 // The first message is the English technical text; the second is the localized
                 // Polish text built from userFriendlyTableName, falling back to "rekordu" when
@@ -334,7 +334,7 @@ namespace IxneliaDbLib.Db
                 throw new NotFoundException(string.Format("Cannot find record {0} id={1}", typeof(T).Name, id),
                     string.Format("Nie znaleziono {0} o id={1}", userFriendlyTableName ?? "rekordu", id));
             }
-            return employee;
+            return record;
         }
 
         public Warehouse FindWarehouse(long id)

@@ -15,7 +15,7 @@ namespace IxneliaDbLib.Settings
         // Constants with the Xml names
         private const String XML_CONNECTIONSTRING = "ConnectionString";
         private const String XML_PASSWORD = "PasswordEnc";
-        private const String XML_XML_DBNAME = "Name";
+        private const String XML_DBNAME = "Name";
         private const String XML_DATABASES = "Databases";
 
         public static ObservableCollection<DatabaseSettings> ReadXmlSettings(string filePath)
@@ -27,13 +27,13 @@ namespace IxneliaDbLib.Settings
                 var xml = XElement.Load(filePath);
                 // A file without a Databases element is taken as the single-database layout and is
                 // migrated, which rewrites the file.
-                var defConnElement = xml.Elements().FirstOrDefault(e => e.Name == XML_DATABASES);
-                if (defConnElement != null)
+                var databasesElement = xml.Elements().FirstOrDefault(e => e.Name == XML_DATABASES);
+                if (databasesElement != null)
                 {
                     // Ids come from document order, starting at 1, and are assigned anew on every
                     // read; Save does not write them.
                     int dbId = 1;
-                    for (var databaseNode = defConnElement.FirstNode; databaseNode != null; databaseNode = databaseNode.NextNode)
+                    for (var databaseNode = databasesElement.FirstNode; databaseNode != null; databaseNode = databaseNode.NextNode)
                     {
                         var databaseElement = databaseNode as XElement;
                         if (databaseElement == null)
@@ -47,7 +47,7 @@ namespace IxneliaDbLib.Settings
                             Id = dbId++,
                             ConnectionString = GetSetting(databaseElement, XML_CONNECTIONSTRING),
                             EncryptedPassword = GetSetting(databaseElement, XML_PASSWORD),
-                            Name = GetSetting(databaseElement, XML_XML_DBNAME)
+                            Name = GetSetting(databaseElement, XML_DBNAME)
                         };
                         databases.Add(db);
                     }
@@ -133,7 +133,7 @@ namespace IxneliaDbLib.Settings
             {
                 databaseXmlElements[i++] =
                     new XElement("Database",
-                        new XElement(XML_XML_DBNAME, db.Name),
+                        new XElement(XML_DBNAME, db.Name),
                         new XElement(XML_CONNECTIONSTRING, db.ConnectionString),
                         new XElement(XML_PASSWORD, db.EncryptedPassword)
                     );

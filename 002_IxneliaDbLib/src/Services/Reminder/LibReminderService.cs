@@ -102,11 +102,11 @@ namespace IxneliaDbLib.Services.Reminder
             string tooLowPartsList = "Został przekroczony minimalny stan magazynowy na " + (
                 tooLowParts.Count == 1 ? "części:" : "częściach:"
             );
-            foreach (var potl in tooLowParts)
+            foreach (var tooLowPart in tooLowParts)
             {
                 // The shortfall is minimum minus available. For example, minimum 10 and available
                 // 3 gives "o 7 szt". Each part goes on its own line.
-                string minusPartsItemString = $"{potl.PartCode} {potl.PartName} o {potl.PartMinimalStock - potl.PartStockAvailable} szt";
+                string minusPartsItemString = $"{tooLowPart.PartCode} {tooLowPart.PartName} o {tooLowPart.PartMinimalStock - tooLowPart.PartStockAvailable} szt";
 
                 tooLowPartsList = String.Join("\n", new string[] {
                     tooLowPartsList, minusPartsItemString
