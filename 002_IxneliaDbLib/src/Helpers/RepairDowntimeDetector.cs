@@ -36,8 +36,7 @@ namespace IxneliaDbLib.Helpers
                         {
                             if (repair.DateOfMachineStop != null)
                             {
-                                DateTime dateOfDone = repair.DateOfDone.Value;
-                                TimeSpan diffVal = dateOfDone.Subtract(repair.DateOfMachineStop.Value);
+                                TimeSpan diffVal = repair.DateOfDone.Value.Subtract(repair.DateOfMachineStop.Value);
                                 diff = diffVal;
                                 tooLong = diffVal.TotalMinutes > maxDowntime;
                             }

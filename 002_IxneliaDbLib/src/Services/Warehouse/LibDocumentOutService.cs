@@ -71,7 +71,7 @@ namespace IxneliaDbLib.Services.Warehouse
             // An existing number is kept, so editing a document never renumbers it.
             if (string.IsNullOrEmpty(document.NumberString))
             {
-                var refDate = document.Date.HasValue ? document.Date.GetValueOrDefault() : DateTime.Now;
+                var refDate = document.Date ?? DateTime.Now;
                 // The number is one above the highest for this type in the same year, plus the
                 // offset. Max over no rows is null. Example: highest 41, offset 2 gives 44; no
                 // rows give 3. The counter restarts yearly, not monthly.
@@ -96,8 +96,7 @@ namespace IxneliaDbLib.Services.Warehouse
         {
             GenerateDocumentNumberIfNeeded(document, documentOffset);
 
-            var stocks = document.StocksToRemove;
-            UpdateLeftStockForAddedOutPositions(document, stocks);
+            UpdateLeftStockForAddedOutPositions(document, document.StocksToRemove);
         }
 
         public void UpdateLeftStockForAddedOutPositions(WarehouseDocumentOut document, ICollection<WarehouseDocumentOutPosition> outPositions)
@@ -105,11 +104,10 @@ namespace IxneliaDbLib.Services.Warehouse
             foreach (var position in outPositions)
             {
                 position.Warehouse = document.SourceWarehouse;
-                var leftStock = position.WarehouseDocumentInPosition.LeftStock;
                 // Applied only when a document is first saved; the change is persisted by the
                 // caller's SaveChanges. It goes negative when the fallback receipt has less left
                 // than the position takes.
-                position.WarehouseDocumentInPosition.LeftStock = leftStock - position.Stock;
+                position.WarehouseDocumentInPosition.LeftStock -= position.Stock;
             }
         }
 
@@ -170,7 +168,7 @@ namespace IxneliaDbLib.Services.Warehouse
             position.Warehouse = document.SourceWarehouse;
             // Defaults to 1; the reason is null when no "Inny" entry exists.
             position.Stock = 1;
-            position.ChangeStockReason = _dbContext.WarehouseChangeStockReason.FirstOrDefault(r => r.Name.Equals("Inny"));
+            position.ChangeStockReason = _dbContext.WarehouseChangeStockReason.FirstOrDefault(r => r.Name.Equals(WarehouseChangeStockReason.Other));
             position.WarehouseDocumentOut = document;
             return position;
         }
@@ -243,11 +241,10 @@ namespace IxneliaDbLib.Services.Warehouse
         /// </summary>
         private List<WarehouseDocumentInPosition> GetAvailablePositions(long partId, long warehouseId)
         {
-            var availablePos = _dbContext.WarehouseDocumentInPositions
+            return _dbContext.WarehouseDocumentInPositions
                 .Where(position => position.Part.Id == partId && position.LeftStock > 0 && position.Warehouse.Id == warehouseId)
                 .OrderBy(position => position.Id)
                 .ToList();
-            return availablePos;
         }
 
         /// <summary>
@@ -255,9 +252,8 @@ namespace IxneliaDbLib.Services.Warehouse
         /// </summary>
         private WarehouseDocumentInPosition GetLastInPosition(long partId)
         {
-            var lastInPos = _dbContext.WarehouseDocumentInPositions.OrderByDescending(p => p.Id)
+            return _dbContext.WarehouseDocumentInPositions.OrderByDescending(p => p.Id)
                 .FirstOrDefault(p => p.Part.Id == partId);
-            return lastInPos;
         }
 
         /// <summary>
@@ -268,7 +264,7 @@ namespace IxneliaDbLib.Services.Warehouse
            WarehouseDocumentOut document,
            Models.User loggedUser)
         {
-            List<Models.NotMapped.PartStock> tooLowList = new List<Models.NotMapped.PartStock>();
+            List<PartStock> tooLowList = new List<PartStock>();
             // A negative MinimalStock excludes the part. Example: minimum 5 with 3 available
             // raises a reminder.
             foreach (var p in document.StocksToRemove.Where(p => p.Part.MinimalStock >= 0).ToList())

@@ -94,9 +94,7 @@ select WarehouseParts.id
             }
 
             // Both branches share the single @code parameter.
-            var parts = dbContext.Database.SqlQuery<WarehousePartWithStock>(query, new SqlParameter("@code", (object)code ?? DBNull.Value)).ToList();
-
-            return parts;
+            return dbContext.Database.SqlQuery<WarehousePartWithStock>(query, new SqlParameter("@code", (object)code ?? DBNull.Value)).ToList();
         }
 
         /// <summary>

@@ -70,10 +70,9 @@ namespace IxneliaDbLib.Services.Warehouse
         {
             // Any one of the three flags grants access to all warehouses. The group flag counts
             // only when a group is assigned.
-            var isAccessToAllWarehousesFilled = user.IsAdmin
+            return user.IsAdmin
                 || (user.UserGroup != null && user.UserGroup.AccessToAllWarehouses != 0)
                 || user.AccessToAllWarehouses != 0;
-            return isAccessToAllWarehousesFilled;
         }
     }
 }
