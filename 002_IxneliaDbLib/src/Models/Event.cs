@@ -130,8 +130,8 @@ namespace IxneliaDbLib.Models
         }
 
         /// <summary>
-        /// Converts with GetMinutesFrom, presumably 1 day, 2 hours and 5 minutes giving 1565 if a
-        /// day counts as 1440 minutes.
+        /// Activity time in whole minutes, from GetMinutesFrom: 1 day, 2 hours and 5 minutes give
+        /// 1565.
         /// </summary>
         [System.ComponentModel.DataAnnotations.Schema.NotMapped]
         public int TimeOfActivityInMin
